@@ -1,0 +1,23 @@
+using HalClient;
+using PrivoFen.Api.Client.HalModels;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace PrivoFen.Api.Client.ApiClients.Interfaces
+{
+    public interface IUserProfileClient
+    {
+        /// <summary>
+        /// Returns the organization resource, not a profile list.
+        /// </summary>
+        Task<HalResponse<OrganizationResource>> GetUserProfilesByOrganizationId(long id);
+        Task<HalResponse<UserProfileResource>> GetAsync(int id);
+        Task<HalResponse<PagedResource<ProjectResource>>> GetProjectsByUserIdAsync(int pageNumber, int id, ICollection<KeyValuePair<string, string>> filterItems = null, string search = null);
+        Task<HalResponse<PagedResource<OfficeResource>>> GetOfficesByUserIdAsync(int id);
+        Task<HalResponse<PagedResource<OfficeDocumentResource>>> GetOfficeDocumentsByUserId(int id, int pageNumber);
+        /// <summary>
+        /// The returned list carries the user id as its Id.
+        /// </summary>
+        Task<HalResponse<UserRoleListResource>> GetRolesAsync(int userId);
+    }
+}

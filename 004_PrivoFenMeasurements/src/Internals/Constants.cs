@@ -1,0 +1,10 @@
+namespace PrivoFen.Measurements.Internals
+{
+    internal static class Constants
+    {
+        /// <summary>
+        /// One meter is 3.28084 feet, so meters times this gives feet.
+        /// </summary>
+        public const double MetersPerFoot = 3.28084;
+    }
+}
