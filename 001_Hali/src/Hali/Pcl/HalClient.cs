@@ -154,7 +154,7 @@ namespace Hali.Pcl
             return await CreateHalResponseAsync<T>(responseMessage);
         }
 
-        public async Task<HalResponse<T>> PutAsync<T>(string resourceUri, string headerKey, string headerValue, object content, CancellationToken ctsToken) where T : HalResource
+        public async Task<HalResponse<T>> PutAsync<T>(string resourceUri, string headerKey, string headerValue, object content, CancellationToken ctsToken = default(CancellationToken)) where T : HalResource
         {
             return await PutAsync<T>(resourceUri, new KeyValuePair<string, IEnumerable<string>>[]
             {

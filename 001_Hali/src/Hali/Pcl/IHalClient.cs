@@ -25,7 +25,7 @@ namespace Hali.Pcl
             IEnumerable<KeyValuePair<string, IEnumerable<string>>> headers, CancellationToken ctsToken, object content = null) where T : HalResource;
 
         Task<HalResponse<T>> PutAsync<T>(string resourceUri, string headerKey, string headerValue, object content,
-            CancellationToken ctsToken) where T : HalResource;
+            CancellationToken ctsToken = default(CancellationToken)) where T : HalResource;
 
         Task<HalResponse<T>> PostAsync<T>(string resourceUri, object content) where T : HalResource;
 

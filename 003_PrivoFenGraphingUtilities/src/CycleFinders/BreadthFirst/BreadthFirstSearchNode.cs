@@ -58,7 +58,7 @@ namespace PrivoFen.GraphingUtilities.CycleFinders.BreadthFirst
             if (ChildNodes == null)
             {
                 ChildNodes = Graph.GetAdjacentVertexes(NodeVertex)
-                    .Where(v => !Visited[v])
+                    .Where(v => !Visited[v] && !RemovedEdges.Contains(Graph.GetFirstEdgeOrDefault(NodeVertex, v)))
                     .Select(v => new BreadthFirstSearchNode<TVertex, TEdge>(Graph, v, Visited, PathDictionary, NodeVertex, RemovedEdges))
                     .ToList();
 

@@ -19,7 +19,7 @@ namespace PrivoFen.GraphingUtilities.CycleFinders.BreadthFirst
             if (ChildNodes == null)
             {
                 ChildNodes = Graph.GetAdjacentVertexes(NodeVertex)
-                    .Where(v => !Visited[v])
+                    .Where(v => !Visited[v] && !RemovedEdges.Contains(Graph.GetFirstEdgeOrDefault(NodeVertex, v)))
                     .Select(v =>
                     {
                         return new BreadthFirstSearchNode<TVertex, TEdge>(
