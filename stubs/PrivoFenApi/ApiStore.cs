@@ -51,7 +51,9 @@ namespace PrivoFenApi
         /// </summary>
         public void Merge(JObject item, JObject fields)
         {
-            item.Merge(fields, new JsonMergeSettings { MergeNullValueHandling = MergeNullValueHandling.Ignore, MergeArrayHandling = MergeArrayHandling.Replace });
+            foreach (var unset in fields.Properties().Where(field => field.Value.Type == JTokenType.Null).ToList())
+                unset.Remove();
+            item.Merge(fields, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
             item["UpdatedAt"] = DateTimeOffset.UtcNow;
             item["Version"] = Convert.ToBase64String(BitConverter.GetBytes(++_nextVersion));
         }
