@@ -3,6 +3,8 @@ using Android.Content;
 using Android.Views;
 using Xamarin.Forms.Platform.Android.AppCompat;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.MasterDetailPage), typeof(SolneNex.Droid.CustomMasterDetailRenderer))]
+
 namespace SolneNex.Droid
 {
     public class CustomMasterDetailRenderer : MasterDetailPageRenderer

@@ -13,7 +13,11 @@ using FreshMvvm;
 using Java.Interop;
 using Plugin.Permissions;
 using Refractored.FabControl;
+using SolneNex.Droid.Geography;
+using SolneNex.Droid.Platform;
+using SolneNex.Geography;
 using SolneNex.Models;
+using SolneNex.Platform;
 using Xamarin.Forms.Platform.Android;
 using Exception = System.Exception;
 
@@ -50,6 +54,13 @@ namespace SolneNex.Droid
             Window.ClearFlags(WindowManagerFlags.DrawsSystemBarBackgrounds);
 
             Acr.UserDialogs.UserDialogs.Init(this);
+            FreshIOC.Container.Register<IAccountStore, AccountStore_droid>();
+            FreshIOC.Container.Register<IAppVersion, AppVersion_droid>();
+            FreshIOC.Container.Register<IDeviceLog, DeviceLog_droid>();
+            FreshIOC.Container.Register<IFileStorage, FileStorage_droid>();
+            FreshIOC.Container.Register<IPdfViewer, PdfViewer_droid>();
+            FreshIOC.Container.Register<ISQLite, SQLite_droid>();
+            FreshIOC.Container.Register<IMapImageScaleFinder, MapImageScaleFinder>();
             _app = new App();
             LoadApplication(_app);
             // The backdoor is resolved only after LoadApplication, so the App has already

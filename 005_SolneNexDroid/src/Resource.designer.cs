@@ -12,6 +12,162 @@ namespace SolneNex.Droid {
         
         public partial class Styleable {
             
+            public static int[] ActionBar;
+            
+            public static int[] ActionBarLayout;
+            
+            public static int[] ActionMenuItemView;
+            
+            public static int[] ActionMenuView;
+            
+            public static int[] ActionMode;
+            
+            public static int[] ActivityChooserView;
+            
+            public static int[] AlertDialog;
+            
+            public static int[] AnimatedStateListDrawableCompat;
+            
+            public static int[] AnimatedStateListDrawableItem;
+            
+            public static int[] AnimatedStateListDrawableTransition;
+            
+            public static int[] AppBarLayout;
+            
+            public static int[] AppBarLayoutStates;
+            
+            public static int[] AppBarLayout_Layout;
+            
+            public static int[] AppCompatImageView;
+            
+            public static int[] AppCompatSeekBar;
+            
+            public static int[] AppCompatTextHelper;
+            
+            public static int[] AppCompatTextView;
+            
+            public static int[] AppCompatTheme;
+            
+            public static int[] BottomAppBar;
+            
+            public static int[] BottomNavigationView;
+            
+            public static int[] BottomSheetBehavior_Layout;
+            
+            public static int[] ButtonBarLayout;
+            
+            public static int[] CardView;
+            
+            public static int[] Chip;
+            
+            public static int[] ChipGroup;
+            
+            public static int[] CollapsingToolbarLayout;
+            
+            public static int[] CollapsingToolbarLayout_Layout;
+            
+            public static int[] ColorStateListItem;
+            
+            public static int[] CompoundButton;
+            
+            public static int[] CoordinatorLayout;
+            
+            public static int[] CoordinatorLayout_Layout;
+            
+            public static int[] DesignTheme;
+            
+            public static int[] DrawerArrowToggle;
+            
+            public static int[] FloatingActionButton;
+            
+            public static int[] FloatingActionButton_Behavior_Layout;
+            
+            public static int[] FlowLayout;
+            
+            public static int[] FontFamily;
+            
+            public static int[] FontFamilyFont;
+            
+            public static int[] ForegroundLinearLayout;
+            
+            public static int[] GradientColor;
+            
+            public static int[] GradientColorItem;
+            
+            public static int[] LinearLayoutCompat;
+            
+            public static int[] LinearLayoutCompat_Layout;
+            
+            public static int[] ListPopupWindow;
+            
+            public static int[] LoadingImageView;
+            
+            public static int[] MapAttrs;
+            
+            public static int[] MaterialButton;
+            
+            public static int[] MaterialCardView;
+            
+            public static int[] MaterialComponentsTheme;
+            
+            public static int[] MediaRouteButton;
+            
+            public static int[] MenuGroup;
+            
+            public static int[] MenuItem;
+            
+            public static int[] MenuView;
+            
+            public static int[] NavigationView;
+            
+            public static int[] PopupWindow;
+            
+            public static int[] PopupWindowBackgroundState;
+            
+            public static int[] ProgressWheel;
+            
+            public static int[] RecycleListView;
+            
+            public static int[] RecyclerView;
+            
+            public static int[] ScrimInsetsFrameLayout;
+            
+            public static int[] ScrollingViewBehavior_Layout;
+            
+            public static int[] SearchView;
+            
+            public static int[] SignInButton;
+            
+            public static int[] Snackbar;
+            
+            public static int[] SnackbarLayout;
+            
+            public static int[] Spinner;
+            
+            public static int[] StateListDrawable;
+            
+            public static int[] StateListDrawableItem;
+            
+            public static int[] SwitchCompat;
+            
+            public static int[] TabItem;
+            
+            public static int[] TabLayout;
+            
+            public static int[] TextAppearance;
+            
+            public static int[] TextInputLayout;
+            
+            public static int[] ThemeEnforcement;
+            
+            public static int[] Toolbar;
+            
+            public static int[] View;
+            
+            public static int[] ViewBackgroundHelper;
+            
+            public static int[] ViewStubCompat;
+            
             static Styleable() {
                 ActionBar = new int[] {
                         2130903102,
@@ -903,6 +1059,96 @@ namespace SolneNex.Droid {
             }
             
             private Styleable() {
+            }
+        }
+        
+        public partial class Drawable {
+            
+            // aapt resource value: 0x7f070000
+            public const int BlankTile = 2131165184;
+            
+            // aapt resource value: 0x7f070001
+            public const int blank_tile = 2131165185;
+            
+            // aapt resource value: 0x7f070002
+            public const int nearmap_watermark = 2131165186;
+            
+            // aapt resource value: 0x7f070003
+            public const int privofen_icon = 2131165187;
+            
+            static Drawable() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Drawable() {
+            }
+        }
+        
+        public partial class Id {
+            
+            // aapt resource value: 0x7f080000
+            public const int cancelButton = 2131230720;
+            
+            // aapt resource value: 0x7f080001
+            public const int hideAllButton = 2131230721;
+            
+            // aapt resource value: 0x7f080002
+            public const int horizontalLine = 2131230722;
+            
+            // aapt resource value: 0x7f080003
+            public const int importButton = 2131230723;
+            
+            // aapt resource value: 0x7f080004
+            public const int locateMeButton = 2131230724;
+            
+            // aapt resource value: 0x7f080005
+            public const int mapFragment = 2131230725;
+            
+            // aapt resource value: 0x7f080006
+            public const int rotateLeftButton = 2131230726;
+            
+            // aapt resource value: 0x7f080007
+            public const int rotateRightButton = 2131230727;
+            
+            // aapt resource value: 0x7f080008
+            public const int selectMapImageryButton = 2131230728;
+            
+            // aapt resource value: 0x7f080009
+            public const int sliding_tabs = 2131230729;
+            
+            // aapt resource value: 0x7f08000a
+            public const int snapshotButton = 2131230730;
+            
+            // aapt resource value: 0x7f08000b
+            public const int toolbar = 2131230731;
+            
+            // aapt resource value: 0x7f08000c
+            public const int verticalLine = 2131230732;
+            
+            static Id() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Id() {
+            }
+        }
+        
+        public partial class Layout {
+            
+            // aapt resource value: 0x7f0b0000
+            public const int Tabbar = 2131427328;
+            
+            // aapt resource value: 0x7f0b0001
+            public const int Toolbar = 2131427329;
+            
+            // aapt resource value: 0x7f0b0002
+            public const int view_image_capture_map = 2131427330;
+            
+            static Layout() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Layout() {
             }
         }
         

@@ -32,8 +32,8 @@ await projects.CreateEstimate(project.Id, new CreateEstimateDto { Name = "Tear-o
 var estimates = await projects.GetEstimates(project.Id, 1);
 Console.WriteLine($"Project {project.Id}: " + string.Join(", ", estimates.HalResource.ResourcePage.GetPageData().Select(e => $"{e.Name} {e.GrandTotal}")));
 
-var status = await new AppVersionStatusClient(factory, queries).GetAsync("Android", "1.1");
-Console.WriteLine($"Android 1.1: deprecated {status.HalResource.Depreciated}, expired {status.HalResource.Expired}");
+var status = await new AppVersionStatusClient(factory, queries).GetAsync("droid", "1.1");
+Console.WriteLine($"droid 1.1: deprecated {status.HalResource.Depreciated}, expired {status.HalResource.Expired}");
 
 class Factory : IHalClientFactory
 {

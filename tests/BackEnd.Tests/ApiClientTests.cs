@@ -244,10 +244,10 @@ namespace BackEnd.Tests
         [Fact]
         public async Task A11_AppVersionStatus()
         {
-            var status = (await new AppVersionStatusClient(_api, _api.Queries).GetAsync("Android", "1.1")).HalResource;
+            var status = (await new AppVersionStatusClient(_api, _api.Queries).GetAsync("droid", "1.1")).HalResource;
             Assert.True(status.Depreciated);
             Assert.False(status.Expired);
-            Assert.Equal(HttpStatusCode.NotFound, (await new AppVersionStatusClient(_api, _api.Queries).GetAsync("Android", "9.9")).HttpResponseMessage.StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, (await new AppVersionStatusClient(_api, _api.Queries).GetAsync("droid", "9.9")).HttpResponseMessage.StatusCode);
         }
 
         [Fact]

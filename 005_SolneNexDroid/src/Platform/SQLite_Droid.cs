@@ -40,7 +40,7 @@ namespace SolneNex.Droid.Platform
                     // Rows are deleted and the schema kept. Quotes in a name are doubled: my"t
                     // becomes "my""t".
                     deleteCmd = "DELETE FROM \"" + t.Name.Replace("\"", "\"\"") + "\"";
-                    conn.ExecuteAsync(deleteCmd);
+                    conn.ExecuteAsync(deleteCmd).Wait();
                 }
                 catch (Exception ex)
                 {

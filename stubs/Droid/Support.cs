@@ -1,0 +1,96 @@
+// Plain stand-in for the Android support libraries: fragments and their manager, the file
+// provider that checks the app's declared authority, and the floating action button.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Android.Content;
+
+namespace Android.Support.V4.App
+{
+    public class Fragment : Java.Lang.Object
+    {
+        public bool IsAdded { get; internal set; }
+        public string Tag { get; internal set; }
+        public int ContainerId { get; internal set; }
+
+        protected internal virtual void OnAttached()
+        {
+        }
+    }
+
+    public class FragmentManager : Java.Lang.Object
+    {
+        internal List<Fragment> Fragments { get; } = new List<Fragment>();
+
+        public Fragment FindFragmentByTag(string tag) => Fragments.LastOrDefault(f => f.Tag == tag);
+
+        public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
+    }
+
+    public class FragmentTransaction : Java.Lang.Object
+    {
+        private readonly FragmentManager _manager;
+        private readonly List<Fragment> _added = new List<Fragment>();
+
+        internal FragmentTransaction(FragmentManager manager)
+        {
+            _manager = manager;
+        }
+
+        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
+        {
+            fragment.ContainerId = containerViewId;
+            fragment.Tag = tag;
+            _added.Add(fragment);
+            return this;
+        }
+
+        public int Commit()
+        {
+            foreach (var fragment in _added)
+            {
+                _manager.Fragments.Add(fragment);
+                fragment.IsAdded = true;
+                fragment.OnAttached();
+            }
+            return _manager.Fragments.Count;
+        }
+    }
+
+    public static class ActivityFragmentExtensions
+    {
+        private static readonly ConditionalWeakTable<Android.App.Activity, FragmentManager> Managers = new ConditionalWeakTable<Android.App.Activity, FragmentManager>();
+
+        /// <summary>
+        /// The support fragment manager of the activity.
+        /// </summary>
+        public static FragmentManager GetFragmentManager(this Android.App.Activity activity) => Managers.GetOrCreateValue(activity);
+    }
+}
+
+namespace Android.Support.V4.Content
+{
+    public static class FileProvider
+    {
+        /// <summary>
+        /// Throws unless the authority is one that the app's manifest declares.
+        /// </summary>
+        public static Android.Net.Uri GetUriForFile(Context context, string authority, Java.IO.File file)
+        {
+            if (!AndroidManifest.ProviderAuthorities.Contains(authority))
+                throw new ArgumentException("Couldn't find meta-data for provider with authority " + authority);
+            return Android.Net.Uri.Parse($"content://{authority}/{Uri.EscapeDataString(System.IO.Path.GetFileName(file.Path))}");
+        }
+    }
+}
+
+namespace Android.Support.Design.Widget
+{
+    public class FloatingActionButton : Android.Widget.ImageButton
+    {
+        public FloatingActionButton(Context context) : base(context)
+        {
+        }
+    }
+}
