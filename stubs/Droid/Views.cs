@@ -63,6 +63,7 @@ namespace Android.Views
     public class View : Java.Lang.Object
     {
         private IOnTouchListener _touchListener;
+        private bool _pressed;
 
         public View(Context context)
         {
@@ -107,14 +108,19 @@ namespace Android.Views
         }
 
         /// <summary>
-        /// A touch goes to the touch listener first; a press released without one is a click.
+        /// A touch goes to the touch listener first; what it does not take goes to the view, for
+        /// which a press it saw go down and come up is a click.
         /// </summary>
         public bool DispatchTouchEvent(MotionEvent e)
         {
             if (_touchListener != null && _touchListener.OnTouch(this, e))
                 return true;
-            if (e.Action == MotionEventActions.Up)
+            if (e.Action == MotionEventActions.Down)
+                _pressed = true;
+            if (e.Action == MotionEventActions.Up && _pressed)
                 CallOnClick();
+            if (e.Action == MotionEventActions.Up || e.Action == MotionEventActions.Cancel)
+                _pressed = false;
             return true;
         }
 

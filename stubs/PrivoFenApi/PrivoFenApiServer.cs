@@ -21,6 +21,7 @@ namespace PrivoFenApi
     public static class PrivoFenApiServer
     {
         public const int PageSize = 5;
+        public const int MinImageryZoom = 10;
 
         /// <summary>
         /// Listens where --urls says; without it, on a free port of 127.0.0.1.
@@ -198,6 +199,11 @@ namespace PrivoFenApi
                 ["Status"] = "Active",
                 ["Expires"] = DateTimeOffset.UtcNow.AddHours(1)
             }), 201));
+            app.MapGet("/nearmap/tiles/{z:int}/{x:int}/{y:int}.jpg", (HttpRequest req, int z, int x, int y) =>
+            {
+                if (store.Find("NearmapTokens", req.Query["ticket"].ToString(), "Ticket") == null) return Results.Unauthorized();
+                return z < MinImageryZoom ? Results.NotFound() : Results.File(Tile(z, x, y), "image/jpeg");
+            });
             app.MapPost("/v1/nearmaporders", (HttpRequest req) =>
             {
                 var body = Body(req);
@@ -389,6 +395,23 @@ namespace PrivoFenApi
             var query = QueryHelpers.ParseQuery(req.QueryString.Value).ToDictionary(q => q.Key, q => q.Value.ToString());
             query["page"] = page.ToString();
             return new JObject { ["href"] = QueryHelpers.AddQueryString(Root(req) + req.Path, query) };
+        }
+
+        /// <summary>
+        /// A plain stand-in of an imagery server: each tile is a flat colour taken from its
+        /// address, with its border drawn, so neighbouring tiles differ.
+        /// </summary>
+        private static byte[] Tile(int z, int x, int y)
+        {
+            using var bitmap = new SKBitmap(256, 256);
+            using (var canvas = new SKCanvas(bitmap))
+            using (var border = new SKPaint { Color = SKColors.White, Style = SKPaintStyle.Stroke, StrokeWidth = 2 })
+            {
+                canvas.Clear(new SKColor((byte)(x * 53 % 200 + 30), (byte)(y * 97 % 200 + 30), (byte)(z * 31 % 200 + 30)));
+                canvas.DrawRect(1, 1, 254, 254, border);
+            }
+            using var data = SKImage.FromBitmap(bitmap).Encode(SKEncodedImageFormat.Jpeg, 90);
+            return data.ToArray();
         }
 
         private static byte[] Thumbnail(byte[] image, int? maxWidth, int? maxHeight)

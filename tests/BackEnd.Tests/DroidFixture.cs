@@ -2,9 +2,19 @@ using System;
 using System.IO;
 using System.Threading;
 using SolneNex.Droid;
+using Xunit;
 
 namespace BackEnd.Tests
 {
+    /// <summary>
+    /// One device and one API stand-in for every test of the app, as the app keeps its API address
+    /// for the whole process.
+    /// </summary>
+    [CollectionDefinition("Droid")]
+    public class DroidCollection : ICollectionFixture<DroidFixture>
+    {
+    }
+
     /// <summary>
     /// Does Android's part: the device's storage is a temporary folder, the API is the stand-in,
     /// and each test starts a MainActivity as Android does.

@@ -20,7 +20,7 @@ using AndroidView = Android.Views.View;
 namespace BackEnd.Tests
 {
     [Collection("Droid")]
-    public class DroidTests : IClassFixture<DroidFixture>
+    public class DroidTests
     {
         private readonly DroidFixture _droid;
 
