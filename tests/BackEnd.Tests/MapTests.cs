@@ -92,6 +92,7 @@ namespace BackEnd.Tests
             var imagery = screen.Google.TileOverlays[1];
             Assert.NotEmpty(imagery.LoadedTiles);
             Assert.All(imagery.LoadedTiles.Values, tile => Assert.NotNull(SKBitmap.Decode(tile.Data)));
+            Assert.True(((MapImageryTileProvider)imagery.Provider).Disabled);
             Assert.Contains(screen.Google.Markers, marker => marker.Options.Alpha == .7f && marker.Options.Icon != null);
             Assert.Equal(ViewStates.Visible, screen.View<Button>(Id.snapshotButton).Visibility);
             Assert.Equal(ViewStates.Gone, screen.View<Button>(Id.cancelButton).Visibility);
