@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using FreshMvvm;
@@ -79,8 +78,7 @@ namespace SolneNex.Geography
 
         public void Cancel()
         {
-            var page = Parents().OfType<Page>().FirstOrDefault();
-            page?.Navigation.PopAsync();
+            Navigation.PopAsync();
         }
 
         /// <summary>
@@ -127,12 +125,6 @@ namespace SolneNex.Geography
         {
             return UserDialogs.Instance.ConfirmAsync(
                 "The imagery will be fixed at the centre of the map. Continue?", "Select imagery", "Continue", "Cancel");
-        }
-
-        private System.Collections.Generic.IEnumerable<Element> Parents()
-        {
-            for (var parent = Parent; parent != null; parent = parent.Parent)
-                yield return parent;
         }
     }
 }

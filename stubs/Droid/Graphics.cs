@@ -86,8 +86,9 @@ namespace Android.Graphics
 
         public void DrawText(string text, float x, float y, Paint paint)
         {
+            using (var font = paint.Font)
             using (var skPaint = new SKPaint { Color = (SKColor)(uint)paint.Color.ToArgb(), IsAntialias = true })
-                _canvas.DrawText(text, x, y, (SKTextAlign)paint.TextAlign, paint.Font, skPaint);
+                _canvas.DrawText(text, x, y, (SKTextAlign)paint.TextAlign, font, skPaint);
             _canvas.Flush();
         }
     }
@@ -108,7 +109,9 @@ namespace Android.Graphics
 
         public void GetTextBounds(string text, int start, int end, Rect bounds)
         {
-            Font.MeasureText(text.Substring(start, end - start), out var measured);
+            SKRect measured;
+            using (var font = Font)
+                font.MeasureText(text.Substring(start, end - start), out measured);
             bounds.Left = (int)Math.Floor(measured.Left);
             bounds.Top = (int)Math.Floor(measured.Top);
             bounds.Right = (int)Math.Ceiling(measured.Right);

@@ -249,15 +249,18 @@ namespace Xamarin.Auth
         /// </summary>
         public void Save(Account account, string serviceId)
         {
-            var accounts = Load().Where(a => a.Service != serviceId || a.Account.Username != account.Username).ToList();
-            accounts.Add(new Stored { Service = serviceId, Account = account });
-            File.WriteAllText(_path, JsonSerializer.Serialize(accounts));
+            Write(Others(account, serviceId).Append(new Stored { Service = serviceId, Account = account }));
         }
 
         public void Delete(Account account, string serviceId)
         {
-            File.WriteAllText(_path, JsonSerializer.Serialize(Load().Where(a => a.Service != serviceId || a.Account.Username != account.Username).ToList()));
+            Write(Others(account, serviceId));
         }
+
+        private IEnumerable<Stored> Others(Account account, string serviceId) =>
+            Load().Where(a => a.Service != serviceId || a.Account.Username != account.Username);
+
+        private void Write(IEnumerable<Stored> accounts) => File.WriteAllText(_path, JsonSerializer.Serialize(accounts.ToList()));
 
         private List<Stored> Load() => File.Exists(_path) ? JsonSerializer.Deserialize<List<Stored>>(File.ReadAllText(_path)) : new List<Stored>();
 
