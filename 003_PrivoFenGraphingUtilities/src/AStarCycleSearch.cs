@@ -14,23 +14,26 @@ namespace PrivoFen.GraphingUtilities
             HashSet<TEdge> removedEdges,
             Action<IEnumerable<IList<TVertex>>> foundCyclesCallback)
         {
-            // The limited breadth-first pass runs first and is the only step that receives
-            // removedEdges.
+            // The limited breadth-first pass runs first; Johnson's search below runs on a clone
+            // without removedEdges.
             var bfsCycleFinder = new BreadthFirstSearchCycleFinder<TVertex, TEdge>
             {
                 TraversalLimit = 10
             };
             var found = bfsCycleFinder.FindCycles(graph, foundCyclesCallback, removedEdges);
 
-            // Any cycle from the first pass skips the exhaustive search, which can be far slower
-            // on dense graphs.
+            // A first pass that finished within its limit skips the exhaustive search, which can
+            // be far slower on dense graphs.
             if (found)
                 return;
 
-            // Only reached when the breadth-first pass found nothing.
+            // Only reached when the breadth-first pass did not finish within its limit.
             var dfsCycleFinder = new DepthFirstSearchCycleFinder<TVertex, TEdge>();
+            var remainingGraph = graph.Clone();
+            foreach (var removedEdge in removedEdges)
+                remainingGraph.RemoveFirstEdge(removedEdge);
 
-            dfsCycleFinder.FindCycles(graph, foundCyclesCallback);
+            dfsCycleFinder.FindCycles(remainingGraph, foundCyclesCallback);
         }
     }
 }

@@ -174,14 +174,17 @@ namespace PrivoFen.GraphingUtilities
         }
 
         /// <summary>
-        /// Every listed vertex must be a key, or the indexer throws. Lists are copied, but their
-        /// entries can still name vertexes outside the subset.
+        /// Every listed vertex must be a key, or the indexer throws. Only adjacencies with both
+        /// ends in the subset are copied, and a vertex left with none is not a key.
         /// </summary>
         private UndirectedGraph<TVertex, TEdge> CreateSubGraph(IEnumerable<TVertex> vertexes)
         {
-            var adjacencyList = vertexes.ToDictionary(
-                vertex => vertex,
-                vertex => new List<AdjacencyInfo<TVertex, TEdge>>(_adjacencyList[vertex]));
+            var subset = new HashSet<TVertex>(vertexes);
+            var adjacencyList = subset
+                .Select(vertex => new KeyValuePair<TVertex, List<AdjacencyInfo<TVertex, TEdge>>>(
+                    vertex, _adjacencyList[vertex].Where(info => subset.Contains(info.AdjacentVertex)).ToList()))
+                .Where(pair => pair.Value.Any())
+                .ToDictionary(pair => pair.Key, pair => pair.Value);
 
             return new UndirectedGraph<TVertex, TEdge>(adjacencyList);
         }

@@ -99,6 +99,11 @@ namespace BackEnd.Tests
             Assert.All(found, cycle => Assert.Equal(v.ToHashSet(), cycle.ToHashSet()));
 
             Assert.Empty(Cycles(graph, new HashSet<E>(new[] { graph.GetFirstEdgeOrDefault(v[0], v[1]) })));
+
+            // An odd loop's joining edge counts as removed too.
+            var triangle = Ring(v, 0, 3);
+            Assert.NotEmpty(Cycles(triangle, new HashSet<E>()));
+            Assert.Empty(Cycles(triangle, new HashSet<E>(new[] { triangle.GetFirstEdgeOrDefault(v[1], v[2]) })));
         }
 
         [Fact]
@@ -135,17 +140,20 @@ namespace BackEnd.Tests
         [Fact]
         public void SubsetCloneHoldsOnlyTheGivenVertexesAndLeavesTheSourceAlone()
         {
-            var v = Vs("ABCD");
-            var graph = Ring(v, 0, 3);
-            graph.AddEdge(v[2], v[3], new E());
+            var v = Vs("ABCDEFGH");
+            var graph = Ring(v, 4, 4, Ring(v, 0, 4));
+            graph.AddEdge(v[3], v[4], new E());
 
-            var clone = graph.Clone(new[] { v[0], v[1] });
+            var clone = graph.Clone(v.Take(4));
+
+            Assert.Equal(4, clone.Edges.Count);
+            Assert.DoesNotContain(v[4], clone.GetAdjacentVertexes(v[3]));
+            Assert.Equal(4, clone.CreateAdjacencyMatrix().Length);
+            Assert.NotEmpty(Cycles(clone, new HashSet<E>()));
+
             clone.RemoveFirstEdge(v[0], v[1]);
-
-            Assert.Equal(2, clone.Vertexes.Count);
-            Assert.False(clone.ContainsVertex(v[2]));
             Assert.True(graph.AreVertexesAdjacent(v[0], v[1]));
-            Assert.Equal(4, graph.Edges.Count);
+            Assert.Equal(9, graph.Edges.Count);
         }
 
         [Fact]
@@ -159,6 +167,8 @@ namespace BackEnd.Tests
             Assert.NotEmpty(found);
             Assert.All(found, cycle => Assert.Equal(24, cycle.Count));
             Assert.All(found, cycle => Assert.Equal(v.ToHashSet(), cycle.ToHashSet()));
+
+            Assert.Empty(Cycles(graph, new HashSet<E>(new[] { graph.GetFirstEdgeOrDefault(v[0], v[1]) })));
         }
     }
 }

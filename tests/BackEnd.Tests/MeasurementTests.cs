@@ -136,6 +136,18 @@ namespace BackEnd.Tests
             Assert.Equal(0, result.SquaresByFacet[small]);
             Assert.False(result.SquaresByFacet.ContainsKey(removed));
             Assert.Equal(3, result.SquaresByFacet.Count);
+
+            // A flat U of 7600 px² and a dormer across both arms, 400 px² over each: 6800 px² is
+            // 17 m², 1.8299 squares.
+            var u = new Facet
+            {
+                Pitch = 0,
+                Vertexes = new[] { (0, 0), (100, 0), (100, 100), (70, 100), (70, 40), (30, 40), (30, 100), (0, 100), (0, 0) }
+                    .Select(p => new Vertex(p.Item1, p.Item2)).ToList(),
+                FacetTypes = new List<FacetType> { FacetType.Normal }
+            };
+            var acrossBothArms = new ProjectMeasurementCalculator().Calculate(new List<Facet> { u, Facet(6, 10, 60, 90, 80, FacetType.Dormer) }, new List<Edge>(), Scale);
+            Assert.Equal(1.8299, acrossBothArms.SquaresByFacet[u], 4);
         }
 
         [Fact]

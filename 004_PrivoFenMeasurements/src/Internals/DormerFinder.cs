@@ -65,11 +65,9 @@ namespace PrivoFen.Measurements.Internals
                 if (!solution.Any())
                     continue;
 
-                // Only the first result polygon is kept. Any further pieces of the same overlap
-                // are not recorded.
-                var points = solution.First().ToVertex();
-
-                dormersToFaces.Add(new DormerFace(dormer, entry.Key, points.ToArray()));
+                // Each piece of the overlap is recorded, e.g. a dormer across both arms of a facet.
+                foreach (var piece in solution)
+                    dormersToFaces.Add(new DormerFace(dormer, entry.Key, piece.ToVertex().ToArray()));
             }
         }
     }

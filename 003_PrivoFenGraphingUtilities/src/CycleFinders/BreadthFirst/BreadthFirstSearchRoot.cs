@@ -85,7 +85,7 @@ namespace PrivoFen.GraphingUtilities.CycleFinders.BreadthFirst
                     {
                         foreach (var otherVertex in otherChildLeaves)
                         {
-                            if (!Graph.AreVertexesAdjacent(otherVertex, vertex))
+                            if (!Graph.AreVertexesAdjacent(otherVertex, vertex) || RemovedEdges.Contains(Graph.GetFirstEdgeOrDefault(otherVertex, vertex)))
                                 continue;
 
                             var paths = child.GetPathsForLeafVertex(vertex);
