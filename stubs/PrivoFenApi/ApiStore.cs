@@ -47,11 +47,12 @@ namespace PrivoFenApi
         }
 
         /// <summary>
-        /// Null fields leave the stored value unchanged; every write gives the item a new version.
+        /// Null fields, at any depth, leave the stored value unchanged; every write gives the
+        /// item a new version.
         /// </summary>
         public void Merge(JObject item, JObject fields)
         {
-            foreach (var unset in fields.Properties().Where(field => field.Value.Type == JTokenType.Null).ToList())
+            foreach (var unset in fields.Descendants().OfType<JProperty>().Where(field => field.Value.Type == JTokenType.Null).ToList())
                 unset.Remove();
             item.Merge(fields, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
             item["UpdatedAt"] = DateTimeOffset.UtcNow;

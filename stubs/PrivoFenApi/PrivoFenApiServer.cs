@@ -79,8 +79,8 @@ namespace PrivoFenApi
                 var result = Update(req, store, project, new JObject
                 {
                     ["Scalor"] = body["MetersPerPixel"],
-                    ["MapCenterLat"] = body["CenterCoordinate"]?["Latitude"],
-                    ["MapCenterLon"] = body["CenterCoordinate"]?["Longitude"]
+                    ["MapCenterLat"] = (body["CenterCoordinate"] as JObject)?["Latitude"],
+                    ["MapCenterLon"] = (body["CenterCoordinate"] as JObject)?["Longitude"]
                 });
                 if (project != null && Field(project, "Version") != version)
                     store.Merge(store.Find("ProjectImages", id, "ProjectId") ?? store.Create("ProjectImages", new JObject { ["ProjectId"] = id }), new JObject { ["Image"] = body["Image"] });

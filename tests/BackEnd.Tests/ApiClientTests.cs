@@ -69,6 +69,10 @@ namespace BackEnd.Tests
             var forced = await _projects.UpdateProjectDrawingAsync(project.Id, created.HalResource.Version, drawing, forceSave: true);
             Assert.Equal(HttpStatusCode.OK, forced.HttpResponseMessage.StatusCode);
             Assert.Equal(9, forced.HalResource.Vertices.Single().XCoordinate);
+
+            var plain = await NewProject("Default measurements");
+            await _projects.CreateProjectDrawingAsync(plain.Id, new ProjectDrawingDto { Measurements = new MeasurementsDto() });
+            Assert.False((await _projects.GetProjectDrawingAsync(plain.Id)).HalResource.Measurements.OverrideDrawingMeasurements);
         }
 
         [Fact]
@@ -83,6 +87,7 @@ namespace BackEnd.Tests
                 new RoofImageDto { Image = png, MetersPerPixel = 0.05, CenterCoordinate = new Coordinate { Latitude = 39.7, Longitude = -105 } }, CancellationToken.None);
             Assert.Equal(0.05, roof.HalResource.Scalor);
             Assert.Equal(39.7, roof.HalResource.MapCenterLat);
+            Assert.Equal(39.7, (await _projects.UpdateRoofImageAsync(project.Id, roof.HalResource.Version, new RoofImageDto { Image = png, MetersPerPixel = 0.05 }, CancellationToken.None)).HalResource.MapCenterLat);
 
             Assert.Equal(png, (await _projects.GetProjectImageAsync(project.Id, CancellationToken.None)).HalResource.Image);
             var thumbnail = SKBitmap.Decode((await _projects.GetProjectImageThumbnailAsync(project.Id, null, 10)).HalResource.Image);
