@@ -31,9 +31,7 @@ namespace PrivoFen.Measurements.Internals
         public bool AddPath(List<IntPoint> path, PolyType polyType, bool closed)
         {
             var path64 = new Path64(path.Select(point => new Point64(point.X, point.Y)));
-            if (!closed)
-                _clipper.AddOpenSubject(path64);
-            else if (polyType == PolyType.ptSubject)
+            if (polyType == PolyType.ptSubject)
                 _clipper.AddSubject(path64);
             else
                 _clipper.AddClip(path64);

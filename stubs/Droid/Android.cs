@@ -41,7 +41,6 @@ namespace Android.App
         public Window Window { get; } = new Window();
         public LayoutInflater LayoutInflater => new LayoutInflater(this);
         public bool IsTaskMovedToBack { get; private set; }
-        public bool IsFinishing { get; private set; }
 
         /// <summary>
         /// Answers a permission request as the system dialog would; unset, every permission is denied.
@@ -91,7 +90,6 @@ namespace Android.App
 
         public void Finish()
         {
-            IsFinishing = true;
         }
 
         public void RequestPermissions(string[] permissions, int requestCode)
@@ -141,13 +139,7 @@ namespace Android.Content
 
     public enum TrimMemory
     {
-        RunningModerate = 5,
-        RunningLow = 10,
-        RunningCritical = 15,
-        UiHidden = 20,
-        Background = 40,
-        Moderate = 60,
-        Complete = 80
+        RunningLow = 10
     }
 
     public class Intent : Java.Lang.Object
@@ -220,7 +212,6 @@ namespace Android.Content.PM
     [Flags]
     public enum PackageInfoFlags
     {
-        None = 0
     }
 
     public class PackageInfo : Java.Lang.Object
@@ -244,9 +235,7 @@ namespace Android.Content.Res
 {
     public enum Orientation
     {
-        Undefined = 0,
-        Portrait = 1,
-        Landscape = 2
+        Portrait = 1
     }
 
     public class Configuration : Java.Lang.Object
@@ -301,7 +290,6 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
-        Lollipop = 21,
         P = 28
     }
 
@@ -338,9 +326,6 @@ namespace Android.Util
 {
     public enum DisplayMetricsDensity
     {
-        Medium = 160,
-        High = 240,
-        Xhigh = 320,
         Xxhigh = 480
     }
 

@@ -251,19 +251,17 @@ namespace Xamarin.Forms.Platform.Android.AppCompat
         {
             Element = element;
             var topPadding = (Context as FormsAppCompatActivity)?.StatusBarHeight ?? 0;
-            AddView(new MasterDetailContainer(Context, true) { TopPadding = topPadding });
-            AddView(new MasterDetailContainer(Context, false) { TopPadding = topPadding });
+            AddView(new MasterDetailContainer(Context) { TopPadding = topPadding });
+            AddView(new MasterDetailContainer(Context) { TopPadding = topPadding });
         }
     }
 
     public class MasterDetailContainer : global::Android.Views.ViewGroup
     {
-        public MasterDetailContainer(Context context, bool isMaster) : base(context)
+        public MasterDetailContainer(Context context) : base(context)
         {
-            IsMaster = isMaster;
         }
 
-        public bool IsMaster { get; }
         public int TopPadding { get; set; }
     }
 }

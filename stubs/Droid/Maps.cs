@@ -19,15 +19,10 @@ namespace Android.Gms.Maps
 
     public class GoogleMapOptions : Java.Lang.Object
     {
-        public int MapType { get; private set; }
-        public bool ZoomControlsEnabled { get; private set; } = true;
-        public bool CompassEnabled { get; private set; }
-        public bool TiltGesturesEnabled { get; private set; } = true;
-
-        public GoogleMapOptions InvokeMapType(int mapType) { MapType = mapType; return this; }
-        public GoogleMapOptions InvokeZoomControlsEnabled(bool enabled) { ZoomControlsEnabled = enabled; return this; }
-        public GoogleMapOptions InvokeCompassEnabled(bool enabled) { CompassEnabled = enabled; return this; }
-        public GoogleMapOptions InvokeTiltGesturesEnabled(bool enabled) { TiltGesturesEnabled = enabled; return this; }
+        public GoogleMapOptions InvokeMapType(int mapType) => this;
+        public GoogleMapOptions InvokeZoomControlsEnabled(bool enabled) => this;
+        public GoogleMapOptions InvokeCompassEnabled(bool enabled) => this;
+        public GoogleMapOptions InvokeTiltGesturesEnabled(bool enabled) => this;
     }
 
     /// <summary>
@@ -37,14 +32,14 @@ namespace Android.Gms.Maps
     {
         private IOnMapReadyCallback _pending;
 
-        private SupportMapFragment(GoogleMapOptions options)
+        private SupportMapFragment()
         {
-            Map = new GoogleMap(options);
+            Map = new GoogleMap();
         }
 
         public GoogleMap Map { get; }
 
-        public static SupportMapFragment NewInstance(GoogleMapOptions options) => new SupportMapFragment(options);
+        public static SupportMapFragment NewInstance(GoogleMapOptions options) => new SupportMapFragment();
 
         public void GetMapAsync(IOnMapReadyCallback callback)
         {
@@ -89,9 +84,8 @@ namespace Android.Gms.Maps
         private IOnMapLoadedCallback _loadedCallback;
         private float _minZoom = 2, _maxZoom = 21;
 
-        internal GoogleMap(GoogleMapOptions options)
+        internal GoogleMap()
         {
-            Options = options;
             CameraPosition = new CameraPosition(new LatLng(0, 0), _minZoom, 0, 0);
         }
 
@@ -101,7 +95,6 @@ namespace Android.Gms.Maps
         public interface IOnMarkerClickListener { bool OnMarkerClick(Marker marker); }
         public interface IOnMapLoadedCallback { void OnMapLoaded(); }
 
-        public GoogleMapOptions Options { get; }
         public CameraPosition CameraPosition { get; private set; }
         public Projection Projection => new Projection(this);
         public bool IndoorEnabled { get; private set; } = true;
@@ -371,15 +364,13 @@ namespace Android.Gms.Maps.Model
         public BitmapDescriptor Icon { get; private set; }
         public float AnchorU { get; private set; } = .5f;
         public float AnchorV { get; private set; } = 1;
-        public bool IsFlat { get; private set; }
-        public bool IsDraggable { get; private set; }
         public float Alpha { get; private set; } = 1;
 
         public MarkerOptions SetPosition(LatLng position) { Position = position; return this; }
         public MarkerOptions SetIcon(BitmapDescriptor icon) { Icon = icon; return this; }
         public MarkerOptions Anchor(float u, float v) { AnchorU = u; AnchorV = v; return this; }
-        public MarkerOptions Flat(bool flat) { IsFlat = flat; return this; }
-        public MarkerOptions Draggable(bool draggable) { IsDraggable = draggable; return this; }
+        public MarkerOptions Flat(bool flat) => this;
+        public MarkerOptions Draggable(bool draggable) => this;
         public MarkerOptions SetAlpha(float alpha) { Alpha = alpha; return this; }
     }
 
@@ -403,13 +394,10 @@ namespace Android.Gms.Maps.Model
     public class PolylineOptions : Java.Lang.Object
     {
         public List<LatLng> Points { get; } = new List<LatLng>();
-        public int Color { get; private set; }
-        public float Width { get; private set; }
-        public float ZIndex { get; private set; }
 
-        public PolylineOptions InvokeColor(int color) { Color = color; return this; }
-        public PolylineOptions InvokeWidth(float width) { Width = width; return this; }
-        public PolylineOptions InvokeZIndex(float zIndex) { ZIndex = zIndex; return this; }
+        public PolylineOptions InvokeColor(int color) => this;
+        public PolylineOptions InvokeWidth(float width) => this;
+        public PolylineOptions InvokeZIndex(float zIndex) => this;
         public PolylineOptions Add(LatLng point) { Points.Add(point); return this; }
     }
 

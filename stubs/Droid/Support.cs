@@ -12,7 +12,6 @@ namespace Android.Support.V4.App
     {
         public bool IsAdded { get; internal set; }
         public string Tag { get; internal set; }
-        public int ContainerId { get; internal set; }
 
         protected internal virtual void OnAttached()
         {
@@ -40,7 +39,6 @@ namespace Android.Support.V4.App
 
         public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
         {
-            fragment.ContainerId = containerViewId;
             fragment.Tag = tag;
             _added.Add(fragment);
             return this;

@@ -20,21 +20,18 @@ namespace Android.Views
     {
         Down = 0,
         Up = 1,
-        Move = 2,
         Cancel = 3
     }
 
     [Flags]
     public enum SystemUiFlags
     {
-        Visible = 0,
         Fullscreen = 4
     }
 
     [Flags]
     public enum StatusBarVisibility
     {
-        Visible = 0
     }
 
     [Flags]
@@ -45,9 +42,7 @@ namespace Android.Views
 
     public enum MeasureSpecMode
     {
-        Unspecified = 0,
-        Exactly = 0x40000000,
-        AtMost = int.MinValue
+        Exactly = 0x40000000
     }
 
     public class MotionEvent : Java.Lang.Object
@@ -78,7 +73,6 @@ namespace Android.Views
         public static class MeasureSpec
         {
             public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => (size & 0x3fffffff) | (int)mode;
-            public static int GetSize(int measureSpec) => measureSpec & 0x3fffffff;
         }
 
         public event EventHandler Click;
@@ -90,11 +84,7 @@ namespace Android.Views
         public ViewStates Visibility { get; set; }
         public int Width { get; private set; }
         public int Height { get; private set; }
-        public int MeasuredWidth { get; private set; }
-        public int MeasuredHeight { get; private set; }
         public StatusBarVisibility SystemUiVisibility { get; set; }
-        public ViewGroup Parent { get; internal set; }
-        public bool IsDisposed { get; private set; }
 
         public bool CallOnClick()
         {
@@ -133,8 +123,6 @@ namespace Android.Views
 
         public void Measure(int widthMeasureSpec, int heightMeasureSpec)
         {
-            MeasuredWidth = MeasureSpec.GetSize(widthMeasureSpec);
-            MeasuredHeight = MeasureSpec.GetSize(heightMeasureSpec);
         }
 
         public void Layout(int l, int t, int r, int b)
@@ -148,17 +136,10 @@ namespace Android.Views
         {
         }
 
-        public void DispatchConfigurationChanged(Configuration newConfig) => OnConfigurationChanged(newConfig);
-
         protected virtual void OnConfigurationChanged(Configuration newConfig)
         {
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            IsDisposed = true;
-            base.Dispose(disposing);
-        }
     }
 
     public class ViewGroup : View
@@ -173,7 +154,6 @@ namespace Android.Views
 
         public virtual void AddView(View child)
         {
-            child.Parent = this;
             _children.Add(child);
         }
 

@@ -8,7 +8,6 @@ namespace FreshMvvm
     public interface IFreshIOC
     {
         void Register<TInterface, TImplementation>() where TInterface : class where TImplementation : class, TInterface;
-        void Register<TInterface>(TInterface instance) where TInterface : class;
         TInterface Resolve<TInterface>() where TInterface : class;
     }
 
@@ -25,12 +24,6 @@ namespace FreshMvvm
         {
             lock (_registrations)
                 _registrations[typeof(TInterface)] = new Lazy<object>(() => Activator.CreateInstance<TImplementation>());
-        }
-
-        public void Register<TInterface>(TInterface instance) where TInterface : class
-        {
-            lock (_registrations)
-                _registrations[typeof(TInterface)] = new Lazy<object>(instance);
         }
 
         /// <summary>

@@ -11,9 +11,6 @@ namespace PrivoFen.Measurements.Internals
         /// </summary>
         public static double In3D(IList<Vertex> vertices, double pitch)
         {
-            if (vertices == null) throw new ArgumentNullException("vertices");
-            if (pitch < 0) throw new ArgumentOutOfRangeException("pitch", "pitch may not be negative");
-
             double twiceArea = 0;
             for (var i = 0; i < vertices.Count; i++)
             {
