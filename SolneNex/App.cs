@@ -42,7 +42,7 @@ namespace SolneNex
         public static IHalClientFactory HalClientFactory { get; } = new AppHalClientFactory();
 
         /// <summary>
-        /// Once a check finds this build expired, it stays blocked.
+        /// Once a check finds this build expired, or can't read its status, it stays blocked.
         /// </summary>
         public bool IsExpired { get; private set; }
 
@@ -74,8 +74,8 @@ namespace SolneNex
         }
 
         /// <summary>
-        /// Tells the user to update a deprecated build, blocks an expired one, and marks the
-        /// start-up check done.
+        /// Tells the user to update a deprecated build, blocks an expired one or one whose status
+        /// can't be read, and marks the start-up check done.
         /// </summary>
         public async Task AppVersionStatusCheckAsync()
         {
@@ -86,13 +86,18 @@ namespace SolneNex
             if (status == AppVersionStatus.Deprecated)
                 await UserDialogs.Instance.AlertAsync($"This version is out of date. Please update from {appVersion.AppStoreName}.", "Update available");
 
-            if (status == AppVersionStatus.Expired)
+            if (status == AppVersionStatus.Expired || status == AppVersionStatus.Unknown)
             {
                 IsExpired = true;
                 MainPage = new ContentPage
                 {
                     Title = "Update required",
-                    Content = new Label { Text = $"This version has expired. Please update from {appVersion.AppStoreName}." }
+                    Content = new Label
+                    {
+                        Text = status == AppVersionStatus.Expired
+                            ? $"This version has expired. Please update from {appVersion.AppStoreName}."
+                            : $"This version could not be checked. Please check your connection or update from {appVersion.AppStoreName}."
+                    }
                 };
             }
 

@@ -42,10 +42,12 @@ namespace SolneNex
         public void PopNavigationAction() => Interlocked.Decrement(ref _navigationActions);
 
         /// <summary>
-        /// An unknown page name throws before anything moves.
+        /// An unknown page name throws before anything moves; a blocked build goes nowhere.
         /// </summary>
         public void FastTravelTo(string page)
         {
+            if (App.Instance.IsExpired)
+                return;
             if (page == "MainPage")
             {
                 App.Instance.LoadMainPage();
@@ -75,6 +77,8 @@ namespace SolneNex
         /// </summary>
         public void ImportImage(byte[] image)
         {
+            if (App.Instance.IsExpired)
+                return;
             if (!(App.Instance.CurrentPage is ImageCaptureMapPage mapPage))
             {
                 FastTravelTo(nameof(ImageCaptureMapPage));

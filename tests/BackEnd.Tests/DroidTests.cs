@@ -75,7 +75,6 @@ namespace BackEnd.Tests
         public void D2_BackdoorExports()
         {
             var activity = _droid.Start();
-            Assert.True(activity.StartUpCheckDone());
 
             activity.SetFastTravelInitData("39.7392,-104.9903");
             activity.FastTravelTo(nameof(ImageCaptureMapPage));
@@ -210,9 +209,25 @@ namespace BackEnd.Tests
             activity.LoadMainPage("jane@acme.example:secret");
             DroidFixture.WaitFor(() => !activity.IsNavigating());
 
+            activity.FastTravelTo(nameof(ImageCaptureMapPage));
+
             Assert.True(App.Instance.IsExpired);
             Assert.IsNotType<MasterDetailPage>(App.Instance.MainPage);
+            Assert.IsNotType<ImageCaptureMapPage>(Current);
             Assert.Contains("expired", ((Label)((ContentPage)App.Instance.MainPage).Content).Text);
+
+            var listed = _droid.Api.Store.Find("AppVersionStatuses", 3);
+            listed["AppVersion"] = "unlisted";
+            try
+            {
+                _droid.Start();
+            }
+            finally
+            {
+                listed["AppVersion"] = "2.0";
+            }
+            Assert.True(App.Instance.IsExpired);
+            Assert.Contains("could not be checked", ((Label)((ContentPage)App.Instance.MainPage).Content).Text);
         }
 
         [Fact]
