@@ -1,10 +1,12 @@
 using System;
+using System.IO;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using FreshMvvm;
 using SolneNex.Models;
 using SolneNex.Models.MapImagery;
 using SolneNex.Services.MapImagery;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace SolneNex.Geography
@@ -82,14 +84,17 @@ namespace SolneNex.Geography
         }
 
         /// <summary>
-        /// Takes an image of the map made elsewhere, with the scale read from its scale line.
+        /// Takes an image of the map made elsewhere, with the scale read from its scale line. With
+        /// no image given, the user picks one; a cancelled pick does nothing.
         /// </summary>
         public async void ImportImage(byte[] image = null)
         {
             if (image == null)
             {
-                await UserDialogs.Instance.AlertAsync("Choose a map screenshot to import.");
-                return;
+                var photo = await MediaPicker.PickPhotoAsync();
+                if (photo == null)
+                    return;
+                image = File.ReadAllBytes(photo.FullPath);
             }
 
             var scale = await FreshIOC.Container.Resolve<IMapImageScaleFinder>().GetScaleAsync(image);

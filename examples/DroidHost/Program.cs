@@ -73,9 +73,20 @@ using (var screenshot = new SKBitmap(1080, 1920))
         canvas.Clear(new SKColor(0x40, 0x60, 0x40));
         canvas.DrawRect(line.LineStartX, line.LineStartY - line.LineHeight / 2, line.LineEndX - line.LineStartX + 1, line.LineHeight, new SKPaint { Color = SKColor.Parse(line.Color) });
     }
-    activity.ImportImage(Convert.ToBase64String(SKImage.FromBitmap(screenshot).Encode(SKEncodedImageFormat.Png, 100).ToArray()));
+    var png = SKImage.FromBitmap(screenshot).Encode(SKEncodedImageFormat.Png, 100).ToArray();
+    activity.ImportImage(Convert.ToBase64String(png));
+    Console.WriteLine($"Imported screenshot: {map.MetersPerPixel:F4} m/px from its {line.LabelText} scale line");
+
+    // The Import button, with the same screenshot chosen in the photo picker.
+    var picked = Path.Combine(device, "screenshot.png");
+    File.WriteAllBytes(picked, png);
+    Xamarin.Essentials.MediaPicker.PickedPhoto = () => picked;
+    map.MetersPerPixel = null;
+    renderer.FindViewById<Button>(Resource.Id.importButton).CallOnClick();
+    for (var i = 0; i < 100 && map.MetersPerPixel == null; i++)
+        Thread.Sleep(50);
+    Console.WriteLine($"Import button: picked {Path.GetFileName(picked)}, {map.MetersPerPixel:F4} m/px");
 }
-Console.WriteLine($"Imported screenshot: {map.MetersPerPixel:F4} m/px from its {line.LabelText} scale line");
 
 page.Navigation.PopAsync();
 activity.OnBackPressed();

@@ -220,6 +220,31 @@ namespace Xamarin.Essentials
     {
         public static void BeginInvokeOnMainThread(Action action) => Xamarin.Forms.Device.BeginInvokeOnMainThread(action);
     }
+
+    /// <summary>
+    /// The photo picker is answered by the host: the path of the file it chose, or null when
+    /// cancelled, as it is when the host gives no answer.
+    /// </summary>
+    public static class MediaPicker
+    {
+        public static Func<string> PickedPhoto { get; set; }
+
+        public static Task<FileResult> PickPhotoAsync()
+        {
+            var path = PickedPhoto?.Invoke();
+            return Task.FromResult(path == null ? null : new FileResult(path));
+        }
+    }
+
+    public class FileResult
+    {
+        public FileResult(string fullPath)
+        {
+            FullPath = fullPath;
+        }
+
+        public string FullPath { get; }
+    }
 }
 
 namespace Xamarin.Auth

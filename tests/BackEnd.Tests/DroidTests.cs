@@ -84,6 +84,9 @@ namespace BackEnd.Tests
             activity.LoadMainPage("jane@acme.example:secret");
             DroidFixture.WaitFor(() => App.Instance.MainPage is MasterDetailPage);
             Assert.Equal("jane@acme.example", FreshIOC.Container.Resolve<IAccountStore>().GetUsername());
+            activity.LoadMainPage("sam@summit.example:pw");
+            DroidFixture.WaitFor(() => !activity.IsNavigating());
+            Assert.Equal("sam@summit.example", FreshIOC.Container.Resolve<IAccountStore>().GetUsername());
 
             activity.SetApplicationVersionStatus("deprecated");
             Assert.Contains("Please update from The Play Store.", Acr.UserDialogs.UserDialogs.Shown.Last());
@@ -113,8 +116,7 @@ namespace BackEnd.Tests
             _droid.Start();
 
             var accounts = FreshIOC.Container.Resolve<IAccountStore>();
-            while (accounts.GetUsername() != null)
-                accounts.DeleteCredentials();
+            accounts.SaveCredentials("jane@acme.example", "secret");
             accounts.SaveCredentials("sam@summit.example", "pw");
             Assert.Equal(("sam@summit.example", "pw"), (accounts.GetUsername(), accounts.GetPassword()));
             accounts.DeleteCredentials();

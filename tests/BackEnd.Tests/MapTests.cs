@@ -134,8 +134,22 @@ namespace BackEnd.Tests
                 Android.App.Activity.PermissionDialog = null;
             }
 
+            var shown = UserDialogs.Shown.Count;
             screen.View<Button>(Id.importButton).CallOnClick();
-            Assert.Equal("Choose a map screenshot to import.", UserDialogs.Shown.Last());
+            Assert.Equal((shown, null), (UserDialogs.Shown.Count, screen.Map.MetersPerPixel));
+            var picked = System.IO.Path.Combine(_droid.Device, "screenshot.png");
+            System.IO.File.WriteAllBytes(picked, Screenshot(true));
+            Xamarin.Essentials.MediaPicker.PickedPhoto = () => picked;
+            try
+            {
+                screen.View<Button>(Id.importButton).CallOnClick();
+                DroidFixture.WaitFor(() => screen.Map.MetersPerPixel != null);
+            }
+            finally
+            {
+                Xamarin.Essentials.MediaPicker.PickedPhoto = null;
+            }
+            Assert.Equal(0.1524, screen.Map.MetersPerPixel.Value, 6);
 
             UserDialogs.ConfirmAnswer = message => false;
             screen.Map.TakeSnapshot();

@@ -67,6 +67,7 @@ namespace SolneNex.Droid.Platform
             };
             account.Properties.Add(_passwordkey, password);
 
+            DeleteCredentials();
             AccountStore.Create(_context).Save(account, "PrivoFen");
         }
     }
