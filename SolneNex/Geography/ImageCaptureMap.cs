@@ -119,7 +119,7 @@ namespace SolneNex.Geography
                 {
                     TileMapImageryProvider = FreshIOC.Container.Resolve<NearmapTileMapImageryProvider>(),
                     Date = DateTime.UtcNow.Date,
-                    DisabledLoadingAdditionalTiles = true,
+                    DisabledLoadingAdditionalTiles = false,
                     MinZoom = MinZoomLevel,
                     MaxZoom = 21
                 }

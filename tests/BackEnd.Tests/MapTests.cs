@@ -92,10 +92,14 @@ namespace BackEnd.Tests
             var imagery = screen.Google.TileOverlays[1];
             Assert.NotEmpty(imagery.LoadedTiles);
             Assert.All(imagery.LoadedTiles.Values, tile => Assert.NotNull(SKBitmap.Decode(tile.Data)));
-            Assert.True(((MapImageryTileProvider)imagery.Provider).Disabled);
             Assert.Contains(screen.Google.Markers, marker => marker.Options.Alpha == .7f && marker.Options.Icon != null);
             Assert.Equal(ViewStates.Visible, screen.View<Button>(Id.snapshotButton).Visibility);
             Assert.Equal(ViewStates.Gone, screen.View<Button>(Id.cancelButton).Visibility);
+
+            // Once the map has loaded, a tile at a new zoom still comes from the imagery server.
+            screen.Map.MoveTo(new Coordinate(Latitude, Longitude), 19, false);
+            Assert.Contains(imagery.LoadedTiles, tile => tile.Key.zoom == 19 && SKCodec.Create(new SKMemoryStream(tile.Value.Data)).EncodedFormat == SKEncodedImageFormat.Jpeg);
+            screen.Map.MoveTo(new Coordinate(Latitude, Longitude), 18, false);
 
             UserDialogs.ConfirmAnswer = message => true;
             screen.Map.TakeSnapshot();
