@@ -181,8 +181,16 @@ namespace Android.Content
         public static string Package => (string)Root.Value.Attribute("package");
         public static string VersionName => (string)Root.Value.Attribute(AndroidNs + "versionName");
 
-        public static IEnumerable<string> ProviderAuthorities =>
-            Root.Value.Descendants("provider").Select(p => (string)p.Attribute(AndroidNs + "authorities"));
+        /// <summary>
+        /// The paths resource of the provider declared for the authority, such as
+        /// Resources/xml/file_paths.xml for @xml/file_paths, or null when none is declared.
+        /// </summary>
+        public static string ProviderPaths(string authority) => Root.Value.Descendants("provider")
+            .Where(p => (string)p.Attribute(AndroidNs + "authorities") == authority)
+            .SelectMany(p => p.Elements("meta-data"))
+            .Select(m => ((string)m.Attribute(AndroidNs + "resource")).TrimStart('@').Split('/'))
+            .Select(resource => Path.Combine(AppContext.BaseDirectory, "Resources", resource[0], resource[1] + ".xml"))
+            .FirstOrDefault();
     }
 
     /// <summary>

@@ -1,9 +1,12 @@
 // Plain stand-in for the Android support libraries: fragments and their manager, the file
-// provider that checks the app's declared authority, and the floating action button.
+// provider that maps files under the app's declared paths to content URIs, and the floating
+// action button.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Xml.Linq;
 using Android.Content;
 
 namespace Android.Support.V4.App
@@ -72,13 +75,30 @@ namespace Android.Support.V4.Content
     public static class FileProvider
     {
         /// <summary>
-        /// Throws unless the authority is one that the app's manifest declares.
+        /// Throws unless the authority is one that the app's manifest declares and the file lies
+        /// under a root of its paths resource; the URI is the most specific root's name and the
+        /// path below it.
         /// </summary>
         public static Android.Net.Uri GetUriForFile(Context context, string authority, Java.IO.File file)
         {
-            if (!AndroidManifest.ProviderAuthorities.Contains(authority))
-                throw new ArgumentException("Couldn't find meta-data for provider with authority " + authority);
-            return Android.Net.Uri.Parse($"content://{authority}/{Uri.EscapeDataString(System.IO.Path.GetFileName(file.Path))}");
+            var paths = AndroidManifest.ProviderPaths(authority)
+                ?? throw new ArgumentException("Couldn't find meta-data for provider with authority " + authority);
+            var folders = new Dictionary<string, string>
+            {
+                ["files-path"] = Storage.Root,
+                ["cache-path"] = context.CacheDir.Path,
+                ["external-path"] = Path.Combine(Storage.Root, "sdcard")
+            };
+            var match = XElement.Load(paths).Elements()
+                .Where(root => folders.ContainsKey(root.Name.LocalName))
+                .Select(root => (name: (string)root.Attribute("name"),
+                    relative: Path.GetRelativePath(Path.GetFullPath(Path.Combine(folders[root.Name.LocalName], (string)root.Attribute("path"))), file.AbsolutePath)))
+                .Where(root => root.relative != ".." && !root.relative.StartsWith(".." + Path.DirectorySeparatorChar) && !Path.IsPathRooted(root.relative))
+                .OrderBy(root => root.relative.Length)
+                .FirstOrDefault();
+            if (match.name == null)
+                throw new ArgumentException("Failed to find configured root that contains " + file.AbsolutePath);
+            return Android.Net.Uri.Parse($"content://{authority}/{match.name}/{string.Join("/", match.relative.Split(Path.DirectorySeparatorChar).Select(Uri.EscapeDataString))}");
         }
     }
 }

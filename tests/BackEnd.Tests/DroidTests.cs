@@ -150,13 +150,15 @@ namespace BackEnd.Tests
             {
                 Context.ActivityStarter = null;
             }
-            Assert.Equal(("content://com.privofen.solnenex.fileprovider/roof.pdf", "application/pdf"), (started.Data.ToString(), started.Type));
+            Assert.Equal(("content://com.privofen.solnenex.fileprovider/files/roof.pdf", "application/pdf"), (started.Data.ToString(), started.Type));
+            viewer.View(Path.Combine(Path.GetTempPath(), "outside.pdf"));
+            Assert.Equal("Unable to open PDF", Android.Widget.Toast.Shown.Last());
 
             var sqlite = FreshIOC.Container.Resolve<ISQLite>();
             Assert.Equal(files.GetAppFilePath("app.db"), sqlite.GetPath("app.db"));
             var connection = sqlite.GetConnection("app.db");
             connection.ExecuteAsync("CREATE TABLE IF NOT EXISTS Note (Text TEXT)").Wait();
-            connection.ExecuteAsync("INSERT INTO Note VALUES ('a'), ('b')").Wait();
+            connection.ExecuteAsync("INSERT INTO Note VALUES (?), (?)", "a", "b").Wait();
             sqlite.TruncateAllTables("app.db");
             Assert.Equal(0, sqlite.GetConnection("app.db").ExecuteScalarAsync<int>("SELECT COUNT(*) FROM Note").Result);
         }
@@ -170,7 +172,9 @@ namespace BackEnd.Tests
 
             var renderer = Assert.IsType<CustomMasterDetailRenderer>(Xamarin.Forms.Platform.Android.Platform.GetRenderer(App.Instance.MainPage));
             Assert.Equal(2, renderer.Children.Count);
-            Assert.All(renderer.Children.Cast<Xamarin.Forms.Platform.Android.AppCompat.MasterDetailContainer>(), c => Assert.Equal(0, c.TopPadding));
+            var container = new Xamarin.Forms.Platform.Android.AppCompat.MasterDetailContainer(activity) { TopPadding = 72 };
+            renderer.AddView(container);
+            Assert.Equal(0, container.TopPadding);
 
             var button = new AndroidView(activity);
             var clicks = 0;
