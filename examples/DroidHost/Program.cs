@@ -32,6 +32,11 @@ activity.PerformResume();
 for (var i = 0; i < 100 && !activity.StartUpCheckDone(); i++)
     Thread.Sleep(50);
 Console.WriteLine($"Start-up check done: {activity.StartUpCheckDone()}, main page: {Xamarin.Forms.Application.Current.MainPage.GetType().Name}");
+if (App.Instance.IsExpired)
+{
+    Console.WriteLine("Blocked: " + ((Xamarin.Forms.Label)((Xamarin.Forms.ContentPage)App.Instance.MainPage).Content).Text);
+    return;
+}
 
 activity.EnsureAllFeatures();
 activity.SetEstimatingFeatureEnabled(false);
