@@ -180,11 +180,13 @@ namespace PrivoFen.GraphingUtilities
         private UndirectedGraph<TVertex, TEdge> CreateSubGraph(IEnumerable<TVertex> vertexes)
         {
             var subset = new HashSet<TVertex>(vertexes);
-            var adjacencyList = subset
-                .Select(vertex => new KeyValuePair<TVertex, List<AdjacencyInfo<TVertex, TEdge>>>(
-                    vertex, _adjacencyList[vertex].Where(info => subset.Contains(info.AdjacentVertex)).ToList()))
-                .Where(pair => pair.Value.Any())
-                .ToDictionary(pair => pair.Key, pair => pair.Value);
+            var adjacencyList = new Dictionary<TVertex, List<AdjacencyInfo<TVertex, TEdge>>>();
+            foreach (var vertex in subset)
+            {
+                var adjacencyInfos = _adjacencyList[vertex].Where(info => subset.Contains(info.AdjacentVertex)).ToList();
+                if (adjacencyInfos.Any())
+                    adjacencyList.Add(vertex, adjacencyInfos);
+            }
 
             return new UndirectedGraph<TVertex, TEdge>(adjacencyList);
         }

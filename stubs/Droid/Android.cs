@@ -189,16 +189,18 @@ namespace Android.Content
             .Where(p => (string)p.Attribute(AndroidNs + "authorities") == authority)
             .SelectMany(p => p.Elements("meta-data"))
             .Select(m => ((string)m.Attribute(AndroidNs + "resource")).TrimStart('@').Split('/'))
-            .Select(resource => Path.Combine(AppContext.BaseDirectory, "Resources", resource[0], resource[1] + ".xml"))
+            .Select(resource => Res.Resources.GetPath(resource[0], resource[1]))
             .FirstOrDefault();
     }
 
     /// <summary>
-    /// The device's storage is the user's personal folder, where the app's own files go.
+    /// The device's storage is the user's personal folder, where the app's own files go; its sdcard
+    /// folder is the external storage.
     /// </summary>
     internal static class Storage
     {
         public static string Root => System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal, System.Environment.SpecialFolderOption.Create);
+        public static string External => Path.Combine(Root, "sdcard");
     }
 }
 
@@ -275,10 +277,12 @@ namespace Android.Content.Res
         public static string GetName(string type, int id) =>
             Ids.Value[type].FirstOrDefault(pair => pair.Value == id).Key ?? throw new NotFoundException($"Resource ID #0x{id:x}");
 
-        public static string GetPath(string type, int id)
+        public static string GetPath(string type, int id) => GetPath(type, GetName(type, id));
+
+        public static string GetPath(string type, string name)
         {
             var folder = Path.Combine(AppContext.BaseDirectory, "Resources", type.ToLowerInvariant());
-            return Directory.GetFiles(folder, GetName(type, id) + ".*").Single();
+            return Directory.GetFiles(folder, name + ".*").Single();
         }
 
         public class NotFoundException : Exception
@@ -315,7 +319,7 @@ namespace Android.OS
 
         public static Java.IO.File GetExternalStoragePublicDirectory(string type)
         {
-            var path = Path.Combine(Storage.Root, "sdcard", type);
+            var path = Path.Combine(Storage.External, type);
             Directory.CreateDirectory(path);
             return new Java.IO.File(path);
         }

@@ -87,7 +87,7 @@ namespace Android.Support.V4.Content
             {
                 ["files-path"] = Storage.Root,
                 ["cache-path"] = context.CacheDir.Path,
-                ["external-path"] = Path.Combine(Storage.Root, "sdcard")
+                ["external-path"] = Storage.External
             };
             var match = XElement.Load(paths).Elements()
                 .Where(root => folders.ContainsKey(root.Name.LocalName))
