@@ -23,6 +23,12 @@ namespace BackEnd.Tests
             _hal = new Hali.Pcl.HalClient(api.Http, ApiFixture.TypeMap);
         }
 
+        public class OfficeListsResource : HalResource
+        {
+            public IList<HalResource> Items { get; set; }
+            public IList<UserRoleResource> Roles { get; set; }
+        }
+
         private async Task<ProjectResource> NewProject(string name)
         {
             return (await _hal.PostAsync<ProjectResource>("v1/projects", new { ProjectName = name, OrganizationId = 1 })).HalResource;
@@ -42,6 +48,10 @@ namespace BackEnd.Tests
             var roles = await _hal.GetAsync<UserRoleListResource>("v2/userprofiles/7/roles");
             Assert.Equal(new[] { "Admin", "Estimator" }, roles.HalResource.Roles.Select(r => r.RoleName));
             Assert.EndsWith("v2/userprofiles/7/roles", roles.HalResource.Links.GetFirstLinkOrDefault("self").Href);
+
+            var offices = await _hal.GetAsync<OfficeListsResource>("v1/organizations/1/offices");
+            Assert.Equal(new[] { "Denver", "Boulder" }, offices.HalResource.Items.Cast<OfficeResource>().Select(o => o.OfficeName));
+            Assert.Null(offices.HalResource.Roles);
 
             var missing = await _hal.GetAsync<ProjectResource>("v1/projects/no-such-project");
             Assert.Equal(HttpStatusCode.NotFound, missing.HttpResponseMessage.StatusCode);

@@ -104,8 +104,9 @@ namespace Hali.Pcl
 
                     embedded.Add(property.Name, children);
 
-                    // Every IList<X> property with X a HalResource gets the whole array, whatever
-                    // the embedded name, so two arrays of the same type overwrite each other.
+                    // Every IList<X> property with X a HalResource gets the whole array when each
+                    // item is an X, whatever the embedded name, so two arrays of the same type
+                    // overwrite each other.
                     var halResourcePropertys = halResource.GetType()
                         .GetProperties(BindingFlags.Public | BindingFlags.Instance)
                         .Where(p => p.PropertyType.IsGenericType)
@@ -116,13 +117,12 @@ namespace Hali.Pcl
                     foreach (var halResourceProperty in halResourcePropertys)
                     {
                         var resourceType = halResourceProperty.PropertyType.GetGenericArguments().First();
+                        if (!children.All(resourceType.IsInstanceOfType))
+                            continue;
 
                         var castedToType = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(resourceType));
 
-                        // Convert.ChangeType succeeds only when each item already is resourceType;
-                        // otherwise it throws InvalidCastException.
-                        var changedTypes = children.Select(r => Convert.ChangeType(r, resourceType));
-                        foreach (var reType in changedTypes)
+                        foreach (var reType in children)
                         {
                             castedToType.Add(reType);
                         }
