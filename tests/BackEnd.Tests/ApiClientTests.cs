@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Threading;
@@ -46,6 +47,8 @@ namespace BackEnd.Tests
             Assert.Equal("Ann Smith", updated.HalResource.CustomerName);
             Assert.Equal(ProjectStatus.Approved, updated.HalResource.ProjectStatus);
             Assert.Equal("Smith residence", updated.HalResource.ProjectName);
+            var noted = await _projects.UpdateProjectAsync(created.Id, updated.HalResource.Version, new UpdateProjectDto { Notes = "Gutters too" });
+            Assert.Equal((ProjectStatus.Approved, "Gutters too"), (noted.HalResource.ProjectStatus, noted.HalResource.Notes));
 
             Assert.Equal(HttpStatusCode.NoContent, (await _projects.DeleteProjectAsync(created.Id)).StatusCode);
             Assert.Equal(HttpStatusCode.NotFound, (await _projects.GetProjectAsync(created.Id)).HttpResponseMessage.StatusCode);
@@ -282,7 +285,16 @@ namespace BackEnd.Tests
             builder.AddParameter("platform", "ios");
             builder.AddParameter("version", "1.2 beta&x");
             builder.AddParameter("platform", "android");
-            builder.SetFromDate(new DateTimeOffset(2026, 3, 5, 0, 0, 0, TimeSpan.Zero));
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                builder.SetFromDate(new DateTimeOffset(2026, 3, 5, 0, 0, 0, TimeSpan.Zero));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             Assert.Equal("?platform=android&version=1.2+beta%26x&fromDate=03%2F05%2F2026", builder.Create());
             Assert.Throws<ArgumentException>(() => builder.SetFromDate(DateTimeOffset.Now));
             builder.Clear();

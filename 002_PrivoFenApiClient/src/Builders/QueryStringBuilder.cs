@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 
@@ -54,7 +55,7 @@ namespace PrivoFen.Api.Client.Builders
         /// year, and each slash is encoded as %2F.
         /// </summary>
         private void SetDate(DateTimeOffset date, string dateString) {
-            _queryStringPairs.Add(dateString, date.ToString("MM/dd/yyyy"));
+            _queryStringPairs.Add(dateString, date.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
         }
     }
 }

@@ -49,6 +49,6 @@ namespace PrivoFen.Api.Client.Dtos
         /// <summary>
         /// Null when the status is left unchanged.
         /// </summary>
-        public ProjectStatusDto ProjectStatus { get; set; }
+        public ProjectStatusDto? ProjectStatus { get; set; }
     }
 }
