@@ -70,6 +70,14 @@ namespace BackEnd.Tests
             Assert.Equal(8, graph.Edges.Count);
             Assert.False(graph.AreVertexesAdjacent(v[3], v[4]));
             Assert.Equal(8, graph.Vertexes.Count);
+
+            var pair = UndirectedGraph.Create<V, E>();
+            pair.AddEdge(v[0], v[1], new E());
+            pair.AddEdge(v[0], v[1], new E());
+            pair.AddEdge(v[1], v[2], new E());
+            pair.RemoveBridges();
+            Assert.Equal(2, pair.Edges.Count);
+            Assert.False(pair.AreVertexesAdjacent(v[1], v[2]));
         }
 
         [Fact]

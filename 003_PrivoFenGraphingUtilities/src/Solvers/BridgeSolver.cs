@@ -29,15 +29,19 @@ namespace PrivoFen.GraphingUtilities.Solvers
             // Copied to an array because bridges are removed from this vertex's list during the
             // loop.
             var adjacentVertexes = sourceGraph.GetAdjacentVertexes(parentVertex).ToArray();
+            var treeEdgeSkipped = false;
 
             foreach (var vertex in adjacentVertexes)
             {
                 if (visitedVertexes[vertex])
                 {
-                    // The tree edge back to the parent is not a back edge. The root has no parent
-                    // entry, so it never takes a back edge's time.
-                    if (parentDictionary.ContainsKey(parentVertex) && !ReferenceEquals(vertex, parentDictionary[parentVertex]))
+                    // The tree edge back to the parent is not a back edge, but a parallel edge to
+                    // the parent is, so the parent is skipped once. The root has no parent entry,
+                    // so it never takes a back edge's time.
+                    if (parentDictionary.ContainsKey(parentVertex) && (treeEdgeSkipped || !ReferenceEquals(vertex, parentDictionary[parentVertex])))
                         low[parentVertex] = Math.Min(low[parentVertex], discoveryTimes[vertex]);
+                    else
+                        treeEdgeSkipped = true;
 
                     continue;
                 }
