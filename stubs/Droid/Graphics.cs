@@ -60,7 +60,7 @@ namespace Android.Graphics
         /// </summary>
         public static Bitmap DecodeByteArray(byte[] data, int offset, int length)
         {
-            var bitmap = SKBitmap.Decode(new ReadOnlySpan<byte>(data, offset, length));
+            var bitmap = SKBitmap.Decode(new System.IO.MemoryStream(data, offset, length));
             return bitmap == null ? null : new Bitmap(bitmap);
         }
 

@@ -248,6 +248,7 @@ namespace BackEnd.Tests
             // The 100 ft line is 200 px long: 30.48 m / 200 px.
             Assert.Equal(0.1524, (await finder.GetScaleAsync(Screenshot(true))).Value, 6);
             Assert.Null(await finder.GetScaleAsync(new byte[0]));
+            Assert.Null(await finder.GetScaleAsync(new byte[] { 1, 2, 3 }));
             Assert.Null(await finder.GetScaleAsync(Screenshot(false)));
 
             screen.Activity.ImportImage(Convert.ToBase64String(Screenshot(true)));

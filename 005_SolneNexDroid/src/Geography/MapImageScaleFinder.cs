@@ -25,8 +25,8 @@ namespace SolneNex.Droid.Geography
         }
 
         /// <summary>
-        /// Returns null when the image is null or empty, the line is not found, or its length
-        /// cannot be measured. Runs synchronously; the Task is already completed.
+        /// Returns null when the image is null, empty or not an image, the line is not found, or its
+        /// length cannot be measured. Runs synchronously; the Task is already completed.
         /// </summary>
         public Task<double?> GetScaleAsync(byte[] image)
         {
@@ -39,6 +39,11 @@ namespace SolneNex.Droid.Geography
             // decode image here
             using (Bitmap bitmap = BitmapFactory.DecodeByteArray(image, 0, image.Length))
             {
+                if (bitmap == null)
+                {
+                    return Task.FromResult<double?>(null);
+                }
+
                 // The factory is given the bitmap's density and width, so the expected start point
                 // and real-world length match this screenshot.
                 MapScaleLine mapScaleLine = _mapScaleLineFactory.Create(bitmap.Density, bitmap.Width);
