@@ -30,12 +30,13 @@ namespace SolneNex.Droid
                 case MotionEventActions.Down:
                     // One click fires right away on press. Returning true takes ownership of the
                     // gesture, so the view's own click on release does not also fire.
+                    _timer.Interval = 50;
                     _timer.Enabled = true;
                     _timer.Start();
                     InvokeInitialClickListener();
                     return true;
                 case MotionEventActions.Up:
-                    // Only Up stops the timer, so a Cancel event leaves it repeating.
+                case MotionEventActions.Cancel:
                     _timer.Stop();
                     break;
             }

@@ -187,6 +187,13 @@ namespace BackEnd.Tests
             var afterRelease = Volatile.Read(ref clicks);
             Thread.Sleep(250);
             Assert.InRange(Volatile.Read(ref clicks), afterRelease, afterRelease + 1);
+
+            button.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down));
+            DroidFixture.WaitFor(() => Volatile.Read(ref clicks) >= afterRelease + 4);
+            button.DispatchTouchEvent(new MotionEvent(MotionEventActions.Cancel));
+            var afterCancel = Volatile.Read(ref clicks);
+            Thread.Sleep(250);
+            Assert.InRange(Volatile.Read(ref clicks), afterCancel, afterCancel + 1);
         }
 
         [Fact]
