@@ -34,6 +34,7 @@ namespace Android.Support.V4.App
     {
         private readonly FragmentManager _manager;
         private readonly List<Fragment> _added = new List<Fragment>();
+        private readonly List<Fragment> _removed = new List<Fragment>();
 
         internal FragmentTransaction(FragmentManager manager)
         {
@@ -47,8 +48,19 @@ namespace Android.Support.V4.App
             return this;
         }
 
+        public FragmentTransaction Remove(Fragment fragment)
+        {
+            _removed.Add(fragment);
+            return this;
+        }
+
         public int Commit()
         {
+            foreach (var fragment in _removed)
+            {
+                _manager.Fragments.Remove(fragment);
+                fragment.IsAdded = false;
+            }
             foreach (var fragment in _added)
             {
                 _manager.Fragments.Add(fragment);

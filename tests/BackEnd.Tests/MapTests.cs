@@ -163,6 +163,7 @@ namespace BackEnd.Tests
 
             screen.View<Button>(Id.cancelButton).CallOnClick();
             Assert.IsNotType<ImageCaptureMapPage>(App.Instance.CurrentPage);
+            Assert.Null(screen.Activity.GetFragmentManager().FindFragmentByTag("map"));
         }
 
         [Fact]

@@ -442,15 +442,18 @@ namespace SolneNex.Droid.Geography
                 }
             }
 
-            // After imagery is selected the cancel button stays gone, so hiding and showing leaves
-            // it alone.
+            // Before imagery is selected the snapshot button stays gone, and after it the cancel
+            // and locate buttons stay hidden, so hiding and showing leaves them alone.
             if (_selectedImageryAnchorPoint == null)
             {
                 _cancelButton.Visibility = visibility;
+                _locateMeButton.Visibility = visibility;
             }
-            _snapshotButton.Visibility = visibility;
+            else
+            {
+                _snapshotButton.Visibility = visibility;
+            }
             _importButton.Visibility = visibility;
-            _locateMeButton.Visibility = visibility;
             _rotateLeftButton.Visibility = visibility;
             _rotateRightButton.Visibility = visibility;
             _horizontalLine.Visibility = visibility;
@@ -485,12 +488,17 @@ namespace SolneNex.Droid.Geography
         private void DestroyView()
         {
             RemoveCameraListeners();
+            _mapControl.MoveToCoordinate -= MoveToCoordinate;
+            _mapControl.MapImagerySelected -= OnMapImagerySelected;
+            _mapControl.Snapshot -= OnSnapShot;
+            _mapControl.SnapshotCancelled -= OnSnapShotCancelled;
 
             // Cancels the token created in SetupView before the views and map are disposed.
             _viewDisposedCancellationTokenSource.Cancel();
             _view.Dispose();
 
             _googleMap?.Dispose();
+            _activity.GetFragmentManager().BeginTransaction().Remove(_mapFragment).Commit();
             _mapFragment.Dispose();
             _snapshotButton.Dispose();
             _rotateLeftButton.Dispose();
