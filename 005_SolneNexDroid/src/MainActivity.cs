@@ -116,11 +116,21 @@ namespace SolneNex.Droid
         public async void LoadMainPage(string credentials)
         {
             // The navigation action stays pushed until the main page loads, so IsNavigating stays
-            // true while sign-in is awaited. If AuthenticateAsync throws, the pop never runs.
+            // true while sign-in is awaited. A refused sign-in is reported and pops it too.
             _backdoor.PushNavigationAction();
-            await _backdoor.AuthenticateAsync(credentials);
-            _app.LoadMainPage();
-            _backdoor.PopNavigationAction();
+            try
+            {
+                await _backdoor.AuthenticateAsync(credentials);
+                _app.LoadMainPage();
+            }
+            catch (Exception e)
+            {
+                PrivoFenAnalytics.Instance.Report(e, "loadMainPage");
+            }
+            finally
+            {
+                _backdoor.PopNavigationAction();
+            }
         }
 
         [Export("SetApplicationVersionStatus")]
