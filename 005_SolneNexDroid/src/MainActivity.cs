@@ -116,7 +116,8 @@ namespace SolneNex.Droid
         public async void LoadMainPage(string credentials)
         {
             // The navigation action stays pushed until the main page loads, so IsNavigating stays
-            // true while sign-in is awaited. A refused sign-in is reported and pops it too.
+            // true while sign-in is awaited. What sign-in or loading throws is reported, and the
+            // action is popped either way.
             _backdoor.PushNavigationAction();
             try
             {
