@@ -23,11 +23,7 @@ namespace PrivoFen.GraphingUtilities.CycleFinders.DepthFirst.Johnson
                 result[row] = new int[adjacencyList.Count];
 
                 for (var i = 0; i < adjacencyList.Count; i++)
-                {
-                    int node = adjacencyList[i];
-
-                    result[row][i] = node;
-                }
+                    result[row][i] = adjacencyList[i];
             }
 
             return result;

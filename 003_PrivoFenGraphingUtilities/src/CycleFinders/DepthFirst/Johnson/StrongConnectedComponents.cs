@@ -15,7 +15,7 @@ namespace PrivoFen.GraphingUtilities.CycleFinders.DepthFirst.Johnson
         private int[] _number;
         private int _sccCounter;
         private bool[] _visited;
-        private List<List<int>> _currentScCs;
+        private List<List<int>> _currentSccs;
         private List<int> _stack;
 
         public StrongConnectedComponents(int[][] adjList)
@@ -31,9 +31,8 @@ namespace PrivoFen.GraphingUtilities.CycleFinders.DepthFirst.Johnson
             _visited = new bool[_adjListOriginal.Length];
             _lowlink = new int[_adjListOriginal.Length];
             _number = new int[_adjListOriginal.Length];
-            _visited = new bool[_adjListOriginal.Length];
             _stack = new List<int>();
-            _currentScCs = new List<List<int>>();
+            _currentSccs = new List<List<int>>();
             // Nodes below node are cut away, so every part found lies at or above it.
             MakeAdjListSubgraph(node);
             for (var w = node; w < _adjListOriginal.Length; w++)
@@ -105,17 +104,17 @@ namespace PrivoFen.GraphingUtilities.CycleFinders.DepthFirst.Johnson
         /// </summary>
         private List<int> GetLowestIdComponent()
         {
-            var maxNodeCount = _adjList.Length;
+            var lowestNode = _adjList.Length;
             List<int> targetScc = null;
-            foreach (var scc in _currentScCs)
+            foreach (var scc in _currentSccs)
             {
                 foreach (var node in scc)
                 {
-                    if (node >= maxNodeCount)
+                    if (node >= lowestNode)
                         continue;
 
                     targetScc = scc;
-                    maxNodeCount = node;
+                    lowestNode = node;
                 }
             }
             return targetScc;
@@ -186,7 +185,7 @@ namespace PrivoFen.GraphingUtilities.CycleFinders.DepthFirst.Johnson
                 } while (_number[w] > _number[root]);
                 // Single-node parts are dropped because they hold no cycle the search reports.
                 if (scc.Count > 1)
-                    _currentScCs.Add(scc);
+                    _currentSccs.Add(scc);
             }
         }
     }
