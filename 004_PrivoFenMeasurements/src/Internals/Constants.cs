@@ -5,6 +5,6 @@ namespace PrivoFen.Measurements.Internals
         /// <summary>
         /// One meter is 3.28084 feet, so meters times this gives feet.
         /// </summary>
-        public const double MetersPerFoot = 3.28084;
+        public const double FeetPerMeter = 3.28084;
     }
 }

@@ -4,7 +4,7 @@ namespace PrivoFen.Measurements.Internals
 {
     internal static class Conversion
     {
-        private const double feet_per_meter = 3.28084;
+        private const double feet_per_meter = Constants.FeetPerMeter;
 
 	    /// <summary>
 	    /// Area scales with the square of the linear factor: 1000 px² at 0.05 m/px gives 2.5 m².
