@@ -23,7 +23,7 @@ namespace PrivoFen.Api.Client
             if (pagedResource.Embedded.GetEmbeddedOrDefault(key) == null)
                 return new List<T>();
 
-            List<T> results = (pagedResource.Embedded.GetEmbeddedOrDefault(key)).Cast<T>().ToList();
+            List<T> results = pagedResource.Embedded.GetEmbeddedOrDefault(key).Cast<T>().ToList();
 
             HalLink nextRef = pagedResource.Links.GetFirstLinkOrDefault("next");
             // The loop ends when a page has no "next" link, or when a page lacks the embedded
@@ -33,7 +33,7 @@ namespace PrivoFen.Api.Client
                 PagedResource<T> nextPage = (await nextRef.Follow().GetAsync<PagedResource<T>>()).HalResource;
                 if (nextPage.Embedded.GetEmbeddedOrDefault(key) != null)
                 {
-                    results.AddRange((nextPage.Embedded.GetEmbeddedOrDefault(key)).Cast<T>());
+                    results.AddRange(nextPage.Embedded.GetEmbeddedOrDefault(key).Cast<T>());
                     nextRef = nextPage.Links.GetFirstLinkOrDefault("next");
                 }
                 else

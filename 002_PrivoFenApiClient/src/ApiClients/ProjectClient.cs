@@ -221,14 +221,13 @@ namespace PrivoFen.Api.Client.ApiClients
         }
 
         /// <summary>
-        /// The second id is placed in the estimate segment of the route. Unlike GetEstimates, this
-        /// method attaches no ResourcePage.
+        /// Unlike GetEstimates, this method attaches no ResourcePage.
         /// </summary>
-        public async Task<HalResponse<PagedResource<EstimateItemResource>>> GetEstimateItemsAsync(string projectId, string estimateItemId, int pageNumber)
+        public async Task<HalResponse<PagedResource<EstimateItemResource>>> GetEstimateItemsAsync(string projectId, string estimateId, int pageNumber)
         {
             var queryString = _queryStringBuilderFactory.Create();
             queryString.AddParameter("page", pageNumber.ToString());
-            return await HalClient.GetAsync<PagedResource<EstimateItemResource>>($"v1/projects/{projectId}/estimates/{estimateItemId}/estimateitems{queryString.Create()}");
+            return await HalClient.GetAsync<PagedResource<EstimateItemResource>>($"v1/projects/{projectId}/estimates/{estimateId}/estimateitems{queryString.Create()}");
         }
 
         /// <summary>

@@ -22,9 +22,7 @@ namespace PrivoFen.Api.Client.ApiClients
             var result = await HalClient.GetAsync<PagedResource<ProjectStatusResource>>("v1/" + ProjectStatusesUri);
 
             // Make sure to get all pages
-            IList<ProjectStatusResource> result2 = await result.HalResource.GetAllPagesAsync("projectstatus");
-
-            return result2;
+            return await result.HalResource.GetAllPagesAsync("projectstatus");
         }
     }
 }

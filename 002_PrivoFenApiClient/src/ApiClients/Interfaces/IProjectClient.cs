@@ -51,10 +51,7 @@ namespace PrivoFen.Api.Client.ApiClients.Interfaces
 
         Task<HalResponse<EstimateItemResource>> CreateEstimateItem(string projectId, string estimateId, CreateEstimateItemDto estimateItemDto);
         Task<HalResponse<EstimateTemplateResource>> CreateEstimateTemplate(string projectId, string estimateId, CreateEstimateTemplateDto estimateTemplateDto);
-        /// <summary>
-        /// The second id is used as the estimate id in the route.
-        /// </summary>
-        Task<HalResponse<PagedResource<EstimateItemResource>>> GetEstimateItemsAsync(string projectId, string estimateItemId, int pageNumber);
+        Task<HalResponse<PagedResource<EstimateItemResource>>> GetEstimateItemsAsync(string projectId, string estimateId, int pageNumber);
         Task<HttpResponseMessage> DeleteEstimateItemAsync(string projectId, string estimateItemId);
         Task<HalResponse<EstimateItemResource>> UpdateEstimateItemAsync(string projectId, string estimateItemId, string estimateItemVersion, UpdateEstimateItemDto updateEstimateItemDto);
         Task<HalResponse<EstimateItemResource>> GetEstimateItemAsync(string projectId, string estimateItemId);
