@@ -78,8 +78,8 @@ namespace Hali.Pcl
                 return response;
             }
 
-            var contextString = await responseMessage.Content.ReadAsStringAsync();
-            var resourceToken = JObject.Parse(contextString);
+            var contentString = await responseMessage.Content.ReadAsStringAsync();
+            var resourceToken = JObject.Parse(contentString);
             response.HalResource = _halParser.Parse<T>(resourceToken);
             
             return response;

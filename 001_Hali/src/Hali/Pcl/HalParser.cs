@@ -120,14 +120,14 @@ namespace Hali.Pcl
                         if (!children.All(resourceType.IsInstanceOfType))
                             continue;
 
-                        var castedToType = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(resourceType));
+                        var typedChildren = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(resourceType));
 
-                        foreach (var reType in children)
+                        foreach (var child in children)
                         {
-                            castedToType.Add(reType);
+                            typedChildren.Add(child);
                         }
 
-                        halResourceProperty.SetValue(halResource, castedToType);
+                        halResourceProperty.SetValue(halResource, typedChildren);
                     }
                 }
             }
