@@ -85,9 +85,9 @@ namespace SolneNex.Droid
                     .Anchor(.5f, 1));
         }
 
-        private static Google.Maps.Model.LatLng GetLatLngFromPoint(Google.Maps.GoogleMap map, int point1, int point2)
+        private static Google.Maps.Model.LatLng GetLatLngFromPoint(Google.Maps.GoogleMap map, int x, int y)
         {
-            var point = new Point(point1, point2);
+            var point = new Point(x, y);
             return map.Projection.FromScreenLocation(point);
         }
     }

@@ -24,7 +24,6 @@ using System.IO;
 using System.Threading;
 using Xamarin.Essentials;
 using Xamarin.Forms.Platform.Android;
-using GoogleMapsOptions = Android.Gms.Maps.GoogleMapOptions;
 
 [assembly: Xamarin.Forms.ExportRenderer(typeof(ImageCaptureMap), typeof(ImageCaptureMapRenderer))]
 
@@ -462,8 +461,8 @@ namespace SolneNex.Droid.Geography
 
         private void SetupMap()
         {
-            _mapFragment = (_activity).GetFragmentManager().FindFragmentByTag("map") as SupportMapFragment;
-            var mapOptions = new GoogleMapsOptions()
+            _mapFragment = _activity.GetFragmentManager().FindFragmentByTag("map") as SupportMapFragment;
+            var mapOptions = new GoogleMapOptions()
                 .InvokeMapType(GoogleMap.MapTypeHybrid)
                 .InvokeZoomControlsEnabled(false)
                 .InvokeCompassEnabled(true)
@@ -473,7 +472,7 @@ namespace SolneNex.Droid.Geography
             // and tilt off. The lookup just above is replaced by this instance.
             _mapFragment = SupportMapFragment.NewInstance(mapOptions);
 
-            Android.Support.V4.App.FragmentTransaction fragTx = (_activity).GetFragmentManager().BeginTransaction();
+            Android.Support.V4.App.FragmentTransaction fragTx = _activity.GetFragmentManager().BeginTransaction();
             fragTx.Add(Resource.Id.mapFragment, _mapFragment, "map");
             fragTx.Commit();
 
