@@ -1,5 +1,5 @@
 // Part of the stand-in for the PrivoFen REST API: the routes that the typed clients of
-// 002_PrivoFenApiClient call, answered in HAL+JSON from the in-memory store.
+// PrivoFen.Api.Client call, answered in HAL+JSON from the in-memory store.
 using System;
 using System.Collections.Generic;
 using System.IO;
