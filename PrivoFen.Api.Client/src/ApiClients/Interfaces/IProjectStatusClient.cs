@@ -4,6 +4,9 @@ using PrivoFen.Api.Client.HalModels;
 
 namespace PrivoFen.Api.Client.ApiClients.Interfaces
 {
+    /// <summary>
+    /// Returns a plain list rather than a HAL response wrapper.
+    /// </summary>
     public interface IProjectStatusClient
     {
         /// <summary>

@@ -5,6 +5,9 @@ using System.Threading.Tasks;
 
 namespace PrivoFen.Api.Client.ApiClients.Interfaces
 {
+    /// <summary>
+    /// Keys differ in width here: organization ids are long, user ids are int.
+    /// </summary>
     public interface IUserProfileClient
     {
         /// <summary>
@@ -12,6 +15,9 @@ namespace PrivoFen.Api.Client.ApiClients.Interfaces
         /// </summary>
         Task<HalResponse<OrganizationResource>> GetUserProfilesByOrganizationId(long id);
         Task<HalResponse<UserProfileResource>> GetAsync(int id);
+        /// <summary>
+        /// Filters and search are optional; null is the default for both.
+        /// </summary>
         Task<HalResponse<PagedResource<ProjectResource>>> GetProjectsByUserIdAsync(int pageNumber, int id, ICollection<KeyValuePair<string, string>> filterItems = null, string search = null);
         Task<HalResponse<PagedResource<OfficeResource>>> GetOfficesByUserIdAsync(int id);
         Task<HalResponse<PagedResource<OfficeDocumentResource>>> GetOfficeDocumentsByUserId(int id, int pageNumber);
